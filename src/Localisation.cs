@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Xml.Serialization;
+
+/// <summary>
+/// Has no behaviour; adding it to an object changes nothing.
+/// </summary>
+public class Localisation : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
