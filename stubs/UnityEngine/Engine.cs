@@ -22,9 +22,13 @@ namespace UnityEngine
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 		static double time;
+		static Action clicked;
 
-		/// <summary>Input for the next frame: a click (down and up), over a UI element or not, or a key.</summary>
-		public static void Click(bool overUI) { Input.mouseDown = Input.mouseUp = true; EventSystem.overUI = overUI; }
+		/// <summary>
+		/// Input for the next frame: a click (down and up), over a UI element or not, or a key. What a clicked
+		/// UI element calls runs after the frame's Start calls, as the event system would in its Update.
+		/// </summary>
+		public static void Click(bool overUI, Action onClick) { Input.mouseDown = Input.mouseUp = true; EventSystem.overUI = overUI; clicked = onClick; }
 		public static void Key(KeyCode key) { Input.key = key; }
 
 		public static GameObject Find(string name) { return objects.FirstOrDefault(o => o.name == name); }
@@ -59,6 +63,9 @@ namespace UnityEngine
 				s.started = true;
 				Call(s, "Start");
 			}
+			Action click = clicked;
+			clicked = null;
+			if(click != null) Guard(click, "onClick");
 			foreach(MonoBehaviour s in scripts.Where(s => s.isActiveAndEnabled && s.started)) Call(s, "Update");
 			Triggers();
 			foreach(Animator a in objects.SelectMany(o => o.components).OfType<Animator>().Where(a => a.eventName != null && a.isActiveAndEnabled).ToArray())
@@ -82,15 +89,9 @@ namespace UnityEngine
 		internal static void Resume(Coroutine c)
 		{
 			coroutines.Remove(c);
-			try
-			{
-				if(!c.routine.MoveNext()) return;
-			}
-			catch(Exception e)
-			{
-				Console.WriteLine("Exception: " + e);
-				return;
-			}
+			bool more = false;
+			Guard(() => more = c.routine.MoveNext(), "coroutine");
+			if(!more) return;
 			WaitForSeconds wait = c.routine.Current as WaitForSeconds;
 			c.resumeAt = time + (wait == null ? 0 : wait.seconds);
 			coroutines.Add(c);
@@ -99,13 +100,20 @@ namespace UnityEngine
 		static void Call(MonoBehaviour script, string method, params object[] args)
 		{
 			MethodInfo m = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if(m != null && script) Guard(() => m.Invoke(script, args), script.GetType().Name + "." + method);
+		}
+
+		/// <summary>An exception in a callback is logged and the frame goes on.</summary>
+		static void Guard(Action callback, string where)
+		{
 			try
 			{
-				if(m != null && script) m.Invoke(script, args);
+				callback();
 			}
-			catch(TargetInvocationException e)
+			catch(Exception e)
 			{
-				Console.WriteLine("Exception in " + script.GetType().Name + "." + method + ": " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+				Exception inner = e is TargetInvocationException ? e.InnerException : e;
+				Console.WriteLine("Exception in " + where + ": " + inner.GetType().Name + ": " + inner.Message);
 			}
 		}
 
@@ -134,10 +142,8 @@ namespace UnityEngine
 		static void Remove(Object o)
 		{
 			o.destroyed = true;
-			Component c = o as Component;
-			if(c != null) c.gameObject.components.Remove(c);
-			GameObject go = o as GameObject;
-			if(go == null) return;
+			if(o is Component c) c.gameObject.components.Remove(c);
+			if(!(o is GameObject go)) return;
 			go.transform.SetParent(null, false);
 			objects.Remove(go);
 			foreach(Transform child in go.transform) Remove(child.gameObject);

@@ -62,7 +62,7 @@ namespace UnityEngine
 			transform = AddComponent<Transform>();
 			Engine.objects.Add(this);
 		}
-		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { activeSelf = value; }
 		public T AddComponent<T>() where T : Component, new()
 		{
@@ -124,15 +124,15 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parent == null ? localPosition : parent.position + localPosition; }
-			set { localPosition = parent == null ? value : value - parent.position; }
+			get { return parent is null ? localPosition : parent.position + localPosition; }
+			set { localPosition = parent is null ? value : value - parent.position; }
 		}
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			Vector3 world = position;
-			if(parent != null) parent.children.Remove(this);
+			if(!(parent is null)) parent.children.Remove(this);
 			parent = p;
-			if(p != null) p.children.Add(this);
+			if(!(p is null)) p.children.Add(this);
 			if(worldPositionStays) position = world;
 		}
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
