@@ -72,6 +72,11 @@ public class GameController : MonoBehaviour {
 		cameraPos = new Vector3(0,spawnPos.y - 1,-10);
 
 		FillPoolOfObjects();
+		// A quick restart starts the round at once, as the menu's start button would.
+		if(PlayerPrefs.GetInt("DoQuickStart") == 1)
+		{
+			menuMain_StartButton.GetComponent<Button>().onClick.Invoke();
+		}
 
 	}
 	/// <summary>
@@ -305,7 +310,7 @@ public class GameController : MonoBehaviour {
 		comboList.Add(part.name);
 	}
 	/// <summary>
-	/// Every call adds 10 coins and saves them immediately.
+	/// Every call adds currMoney coins and saves them immediately.
 	/// </summary>
 	public void IncreaseScore(int currHeight, int currMoney, float timeBoost,GameObject part, bool checkForCombo)
 	{
@@ -320,13 +325,8 @@ public class GameController : MonoBehaviour {
 		}
 		height += currHeight;
 		money = PlayerPrefs.GetInt("Money");
-		money += 10;
+		money += currMoney;
 		PlayerPrefs.SetInt("Money",money);
-		// The record is saved as soon as it is passed, not only at game end.
-		if(height > PlayerPrefs.GetInt("TopHeight"))
-		{
-			PlayerPrefs.SetInt("TopHeight",height);
-		}
 		if(checkForCombo)
 		{
            ComboCalculator(part);
@@ -394,12 +394,14 @@ public class GameController : MonoBehaviour {
 		StartCoroutine(WaitFor(1));
 	}
 	public void EndGame() {
-		topHeightCount.text = PlayerPrefs.GetInt("TopHeight").ToString();
-		topHeightCount.gameObject.SetActive(true);
+		// The record is saved at game end, so a new one shows its message.
 		if(PlayerPrefs.GetInt("TopHeight") < height)
 		{
 			topHeightText.text = Localization.GetString("message_NewRecord");
+			PlayerPrefs.SetInt("TopHeight",height);
 		}
+		topHeightCount.text = PlayerPrefs.GetInt("TopHeight").ToString();
+		topHeightCount.gameObject.SetActive(true);
 		topHeightText.gameObject.SetActive(true);
 		currentGameState = GameStates.GameEnded;
 		gameEnded_MenuContainer.SetActive (true);

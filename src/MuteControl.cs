@@ -24,10 +24,8 @@ public class MuteControl : MonoBehaviour {
 		}
 	
 	}public void MuteSFX(){
-		// The first press only creates the key as 0, so the sound stays unmuted until a second
-		// press.
 		if(!PlayerPrefs.HasKey("MuteSFX")){
-			PlayerPrefs.SetInt("MuteSFX", 0);
+			PlayerPrefs.SetInt("MuteSFX", 1);
 		}else if(PlayerPrefs.GetInt ("MuteSFX") == 1){
 			PlayerPrefs.SetInt("MuteSFX", 0);
 		}else{
@@ -36,7 +34,7 @@ public class MuteControl : MonoBehaviour {
 	}
 	public void MuteOST(){
 		if(!PlayerPrefs.HasKey("MuteOST")){
-			PlayerPrefs.SetInt("MuteOST", 0);
+			PlayerPrefs.SetInt("MuteOST", 1);
 		}else if(PlayerPrefs.GetInt ("MuteOST") == 1){
 			PlayerPrefs.SetInt("MuteOST", 0);
 		}else{
