@@ -18,7 +18,7 @@ namespace UnityEngine
 			float k = maxDistanceDelta / length;
 			return new Vector3(current.x + d.x * k, current.y + d.y * k, current.z + d.z * k);
 		}
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
+		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z); }
 	}
 
 	public struct Vector2
