@@ -10,7 +10,7 @@ public class ImagePreview : MonoBehaviour {
 	public Sprite ruPreview;
 
 
-	private TextAsset newbyLanguage;
+	private TextAsset languageFile;
 	
 	public string DetectLanguage() 
 	{
@@ -28,7 +28,7 @@ public class ImagePreview : MonoBehaviour {
 		{
 			PlayerPrefs.SetInt("GameLaunchedCount", PlayerPrefs.GetInt("GameLaunchedCount") + 1);
 		}
-		newbyLanguage = (TextAsset)Resources.Load("Localization/" + DetectLanguage() + ".xml");
+		languageFile = (TextAsset)Resources.Load("Localization/" + DetectLanguage() + ".xml");
 		// Russian and Ukrainian systems get the Russian splash, everyone else the English one.
 		if( DetectLanguage() == "Russian" || DetectLanguage() == "Ukrainian" ) 
 		{

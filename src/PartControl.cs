@@ -31,21 +31,21 @@ public class PartControl : MonoBehaviour
 			// height grows.
 			renderer.sortingOrder = gameContr.height + 3; 
 
-			foreach(Transform children in transform)
+			foreach(Transform child in transform)
 			{
-				if(children.renderer)
+				if(child.renderer)
 				{
-					children.renderer.sortingOrder = gameContr.height + 2; 	
+					child.renderer.sortingOrder = gameContr.height + 2; 	
 				}
 			}
 		}
 		else
 		{
-			foreach(Transform children in transform)
+			foreach(Transform child in transform)
 			{
-				if(children.renderer)
+				if(child.renderer)
 				{
-					children.renderer.sortingOrder = gameContr.height + 3; 	
+					child.renderer.sortingOrder = gameContr.height + 3; 	
 				}
 			}
 		}
@@ -123,11 +123,11 @@ public class PartControl : MonoBehaviour
 
 	public void DropMe()
 	{
-		foreach(Transform children in transform)
+		foreach(Transform child in transform)
 		{
-			if(children.animation)
+			if(child.animation)
 			{
-				children.animation.Play();
+				child.animation.Play();
 			}
 		}
 		rigidbody2D.isKinematic = false;
