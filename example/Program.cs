@@ -1,4 +1,4 @@
-// The start: builds the game's levels and plays them with commands from standard input (see README.md).
+// Builds the game's levels and plays them with commands from standard input (see README.md).
 using System;
 using UnityEngine;
 
